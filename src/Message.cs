@@ -1,0 +1,41 @@
+using System;
+
+[Serializable]
+public class Message
+{
+    public Message()
+    {
+    }
+
+    public MailType Type { get; set; }
+    public string MessageId { get; set; }
+    public string From { get; set; }
+    public string Subject { get; set; }
+    public string Body { get; set; }
+    public JSONObject RawData { get; set; }
+    public bool IsRead { get; set; }
+
+    public string Icon
+    {
+        get
+        {
+            // The returned names equal the Constants.Icons values. General and any unlisted type
+            // fall back to "Mail", and no type maps to "Heart".
+            switch (Type)
+            {
+                case MailType.HighScore:
+                    return "Star";
+
+                case MailType.FriendRequest:
+                    return "Friends";
+
+                case MailType.RankChanged:
+                    return "Achievement";
+
+                case MailType.General:
+                default:
+                    return "Mail";
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class StarSpell : MonoBehaviour {
+
+	void Update () {
+		var movement = new Vector3 (0, 10, 0);
+		movement *= Time.deltaTime;
+		transform.Translate (movement);
+	}
+
+	public void DestroyNow()
+	{
+		Globalizer.loadBomb ();
+		// Flares are granted only from scene 3 on; a bomb is always granted.
+		if (Globalizer.Scene >= 3) {
+			Globalizer.LoadFlare();
+		}
+		Destroy (gameObject);
+	}
+}
