@@ -47,6 +47,7 @@ public class AuthController : MonoBehaviour
 
 	public void Login()
 	{
+		if (!Field_Validation ()) return;
 		LoadingPanel.Show ();
 		new AuthenticationRequest()
 			.SetUserName(Email.text)

@@ -28,6 +28,10 @@ public static class Globalizer
 			{
 				return typeof(List<Match>);
 			}
+			else if (typeName == typeof(List<Enemy>).FullName)
+			{
+				return typeof(List<Enemy>);
+			}
 			throw new SerializationException ("Unexpected type in matches file: " + typeName);
 		}
 	}

@@ -121,7 +121,7 @@ public class PlayerDetailController : MonoBehaviour
         Flag.sprite = Resources.Load<Sprite>(resource);
         string jsonStr = Resources.Load<TextAsset>("countries").text;
         JSONObject testObject = new JSONObject(jsonStr);
-        CountryText.text = testObject[code.ToUpper()].ToString();
+        CountryText.text = testObject[code.ToUpper()].ToString().Trim('"');
     }
 
     /// <summary>
