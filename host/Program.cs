@@ -24,9 +24,9 @@ public static class Host
             {
                 Run(line);
             }
-            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message);
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
         }
     }
@@ -75,7 +75,6 @@ public static class Host
                 Engine.Send("OnApplicationPause", true);
                 break;
             case "show":
-                Show();
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
@@ -83,6 +82,8 @@ public static class Host
         }
         for (int i = 0; i < frames && !Engine.Quit; i++)
             Engine.Frame(Step);
+        if (words[0] == "show")
+            Show();
     }
 
     /// <summary>The n-th active component of the scene with that type name.</summary>

@@ -23,7 +23,7 @@ public static class Scenes
             case "Auth":
                 Make<UserManager>("UserManager");
                 var registration = Wire(Make<RegistrationController>("RegistrationPanel"));
-                registration.gameObject.AddComponent<Animator>();
+                Panel(registration);
                 Wire(Make<AuthController>("AuthController")).RegistrationPanel = (RectTransform)registration.transform;
                 break;
             case "Home":
@@ -41,7 +41,7 @@ public static class Scenes
                 var level = Wire(Make<LevelController>("LevelPanel"));
                 level.colors = new[] { Online, Highlight, Offline };
                 var password = Wire(Make<PasswordController>("PasswordPanel"));
-                password.gameObject.AddComponent<Animator>();
+                Panel(password);
                 menu.LevelPanel = (RectTransform)level.transform;
                 menu.PasswordPanel = (RectTransform)password.transform;
                 Wire(menu);
@@ -128,6 +128,12 @@ public static class Scenes
         return component;
     }
 
+    /// <summary>A panel that slides in and out: its Animator starts disabled until the script enables it.</summary>
+    static void Panel(Component panel)
+    {
+        panel.gameObject.AddComponent<Animator>().enabled = false;
+    }
+
     /// <summary>A list row template: a RectTransform 50 high with an Image and the row script.</summary>
     static T Row<T>(string name) where T : Component
     {
@@ -149,7 +155,7 @@ public static class Scenes
     static RectTransform Detail()
     {
         var detail = Wire(Make<PlayerDetailController>("DetailPanel"));
-        detail.gameObject.AddComponent<Animator>();
+        Panel(detail);
         detail.OnlineColor = Online;
         detail.OfflineColor = Offline;
         return (RectTransform)detail.transform;
@@ -202,7 +208,7 @@ public static class Scenes
         var main = Wire(Make<MainController>("MainController"));
         main.LeftCount.gameObject.AddComponent<Animator>();
         var menu = Make<MainMenuController>("MainMenuController");
-        menu.gameObject.AddComponent<Animator>();
+        Panel(menu);
         menu.Counter = Make<Text>("Counter");
         menu.Counter.gameObject.AddComponent<ResumeController>();
         Template(menu.Counter.gameObject);
