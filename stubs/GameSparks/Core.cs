@@ -91,7 +91,6 @@ namespace GameSparks.Core
     // A reply from the server.
     public class GSObject : GSData
     {
-        public GSObject() { }
         public GSObject(IDictionary<string, object> data) : base(data) { }
     }
 
@@ -99,7 +98,6 @@ namespace GameSparks.Core
     public class GSRequestData : GSData
     {
         public GSRequestData() { }
-        public GSRequestData(IDictionary<string, object> data) : base(data) { }
 
         GSRequestData Put(string key, object value)
         {
@@ -109,8 +107,6 @@ namespace GameSparks.Core
 
         public GSRequestData AddString(string key, string value) => Put(key, value);
         public GSRequestData AddNumber(string key, long value) => Put(key, value);
-        public GSRequestData AddNumber(string key, double value) => Put(key, value);
-        public GSRequestData AddBoolean(string key, bool value) => Put(key, value);
         public GSRequestData AddObject(string key, GSData value) => Put(key, value == null ? null : value.BaseData);
     }
 

@@ -80,20 +80,9 @@ namespace GameSparks.Api.Responses
 namespace GameSparks.Api.Messages
 {
     /// <summary>
-    /// A message as ListMessageRequest lists it; its "@class" names its type.
+    /// The messages the server leaves for a player; a message list names them in "@class".
     /// </summary>
-    public class GSMessage : GSData
-    {
-        public GSMessage(GSData data) : base(data.BaseData) { }
-    }
+    public class NewHighScoreMessage { }
 
-    public class NewHighScoreMessage : GSMessage
-    {
-        public NewHighScoreMessage(GSData data) : base(data) { }
-    }
-
-    public class GlobalRankChangedMessage : GSMessage
-    {
-        public GlobalRankChangedMessage(GSData data) : base(data) { }
-    }
+    public class GlobalRankChangedMessage { }
 }

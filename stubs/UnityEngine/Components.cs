@@ -17,7 +17,7 @@ namespace UnityEngine
     /// <summary>A box collider of the given size around the object's position.</summary>
     public class Collider2D : Behaviour
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         internal Bounds Box { get { return new Bounds(transform.position, size); } }
     }

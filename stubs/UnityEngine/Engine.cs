@@ -272,7 +272,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
     }
 
-    public enum KeyCode { None, Space, A, F, Escape, Return }
+    public enum KeyCode { Space, A, F }
 
     public static class Input
     {

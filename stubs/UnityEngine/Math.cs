@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        public static Vector2 one { get { return new Vector2(1, 1); } }
-
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -23,8 +21,6 @@ namespace UnityEngine
                 return target;
             return new Vector2(current.x + step.x / distance * maxDistanceDelta, current.y + step.y / distance * maxDistanceDelta);
         }
-
-        public override string ToString() { return string.Format("({0:0.00}, {1:0.00})", x, y); }
     }
 
     public struct Vector3
@@ -44,8 +40,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-        public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
     }
 
     public struct Quaternion

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         /// <summary>Copies the whole object with its children and components; references into the
         /// original are pointed at the copy's own parts. The copy joins the scene and wakes at once.</summary>
@@ -118,8 +117,6 @@ namespace UnityEngine
         {
             get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
-
-        public GameObject() : this("New Game Object") { }
 
         /// <summary>A RectTransform among the types becomes the object's transform, as for UI objects.</summary>
         public GameObject(string name, params Type[] components) : this(name, false)
