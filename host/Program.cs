@@ -8,7 +8,6 @@ using Facebook.Unity;
 using GameSparks.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class Host
 {
