@@ -98,6 +98,8 @@ public static class Scenes
             default:
                 throw new ArgumentException("no scene " + name);
         }
+        if (loading != null)
+            loading.gameObject.SetActive(false);
     }
 
     static T Make<T>(string name, Transform parent = null) where T : Component
@@ -108,7 +110,7 @@ public static class Scenes
     }
 
     /// <summary>Fills the empty public fields that hold UI parts with new child objects named after the
-    /// fields; every LoadingPanel field gets the scene's one LoadingController.</summary>
+    /// fields; every LoadingPanel field gets the scene's one LoadingController, hidden until shown.</summary>
     static T Wire<T>(T component) where T : Component
     {
         foreach (FieldInfo field in component.GetType().GetFields())

@@ -17,7 +17,7 @@ public class Friend
     /// Walks levels from MIN_LVL - 1 upward with a running total. It returns the first level whose
     /// threshold total / 4 (integer division) is at least the experience. For i = 1 the total is
     /// 332 and the threshold is 83, so 0 to 83 experience is level 1. Experience beyond every
-    /// threshold also returns 1.
+    /// threshold returns MAX_LVL.
     /// </summary>
     private int LevelCalculator(int userExp)
     {
@@ -30,6 +30,6 @@ public class Friend
             if (result >= userExp) { return i; }
 
         }
-        return 1;
+        return Constants.MAX_LVL;
     }
 }

@@ -15,9 +15,8 @@ public class FriendListController : MonoBehaviour {
 	public RectTransform DetailPanel;
 
 	void Start () {
-		LoadingPanel.Show ();
-
 		if (GS.Authenticated) {
+			LoadingPanel.Show ();
 			new LogEventRequest ()
 				.SetEventKey (Constants.GameSparks.FRIEND_LIST)
 				.Send ((response) => {

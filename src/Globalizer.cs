@@ -59,7 +59,7 @@ public static class Globalizer
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new MatchBinder ();
-			FileStream file = File.Open (Application.persistentDataPath + "/matches.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + "/matches.dat", FileMode.Open);
 			var matches = bf.Deserialize (file) as List<Match>;
 			file.Close ();
 

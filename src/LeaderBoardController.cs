@@ -17,11 +17,9 @@ public class LeaderBoardController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		LoadingPanel.Show ();
-
-		// Without an authenticated session no request is sent and the loading panel is never
-		// stopped.
+		// Without an authenticated session no request is sent and the loading panel is not shown.
 		if (GS.Authenticated) {			
+			LoadingPanel.Show ();
 			new LeaderboardDataRequest ()
 				.SetLeaderboardShortCode ("SCORE_LEADERBOARD")
 				.SetEntryCount (10)

@@ -24,8 +24,9 @@ public class LeaderListItem : MonoBehaviour
     public void SetFlag(string code)
     {
         this.countryCode = code;
+        // A player with no country keeps the row's own flag image.
+        if (string.IsNullOrEmpty(code)) return;
         // Flag sprites live under Resources/Flags with lower-case names, so "US" loads "Flags/us".
-        // A null code throws here.
         string resource = "Flags/" + code.ToLower();
         Flag.sprite = Resources.Load<Sprite>(resource);
     }

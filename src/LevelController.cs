@@ -86,8 +86,9 @@ public class LevelController : MonoBehaviour
         // animate
         if(Progress.value <= UserManager.instance.Experience)
         {
-            // Moves one point per frame, so large gaps within a level take many frames to fill.
-            Progress.value++;
+            // Moves one point per frame up to the experience, so large gaps within a level take many
+            // frames to fill.
+            Progress.value = Mathf.Min(Progress.value + 1, UserManager.instance.Experience);
             Experience.text = string.Format("{0:#,##0}/{1:#,##0}", Progress.value, Progress.maxValue);
         }
     }

@@ -18,9 +18,8 @@ public class MessageController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		LoadingPanel.Show ();
-
 		if (GS.Authenticated) {
+			LoadingPanel.Show ();
 			new ListMessageRequest ()
 				.SetEntryCount (10)
 				.Send ((response) => {				
@@ -87,7 +86,7 @@ public class MessageController : MonoBehaviour {
 
 				JSONObject challenge = data ["challenge"];
 				// Turns a challenge into a friend request when its tags match Friend.
-				if (challenge ["tags"].Equals ("Friend")) {
+				if (challenge ["tags"].ToString ().Trim (new char[]{ '"' }) == "Friend") {
 					message.Type = MailType.FriendRequest;
 				}
 			} else if (messageType == ".NewHighScoreMessage") {

@@ -20,7 +20,13 @@ public class MissileController : MonoBehaviour
 		if (alternaterGO != null)
 			targetObject = alternaterGO.transform;
 		else
-			targetObject = GameObject.Find (PrimaryTargetName).transform;
+		{
+			GameObject primaryGO = GameObject.Find (PrimaryTargetName) as GameObject;
+			// Without a flare or the airship there is nothing to steer toward.
+			if (primaryGO == null)
+				return;
+			targetObject = primaryGO.transform;
+		}
 
 		Vector3 vectorToTarget = (transform.position - targetObject.position).normalized;
 		float angle = Mathf.Atan2(vectorToTarget.y, vectorToTarget.x) * Mathf.Rad2Deg;

@@ -73,8 +73,6 @@ public class PlayerDetailController : MonoBehaviour
                     ExperienceText.text = string.Format("{0:#,##0}", experience);
                     RankText.text = rank.ToString();
                     BestScoreText.text = string.Format("{0:#,##0}", score);
-                    // Country must be present in the reply; SetCountry uses it without a null
-                    // check.
                     SetCountry(country);
                     LevelText.text = LevelCalculator(experience).ToString();
                     UserNameInput.text = playerData.GetString("UserName");
@@ -115,6 +113,13 @@ public class PlayerDetailController : MonoBehaviour
 
     void SetCountry(string code)
     {
+        // A player with no country shows no flag and an unknown country.
+        if (string.IsNullOrEmpty(code))
+        {
+            Flag.sprite = null;
+            CountryText.text = "Unknown";
+            return;
+        }
         // Flag sprite names are lower-case while keys in the countries JSON are upper-case, so
         // "us" loads Flags/us and reads key "US".
         string resource = "Flags/" + code.ToLower();
@@ -142,8 +147,8 @@ public class PlayerDetailController : MonoBehaviour
             }
         }
 
-        // Experience beyond the level-200 threshold falls through to level 1.
-        return 1;
+        // Experience beyond the level-200 threshold is the top level.
+        return 200;
     }
     //-------------------------------
     // slide in the detail panel

@@ -61,7 +61,7 @@ public class PortalController : MonoBehaviour
 			if (SpellUnits.Length > 0 && MaxSpellCount > 0) 
 			{
 				int max = 100 / MaxSpellCount;
-				int spell = Random.Range (1, max);
+				int spell = Random.Range (1, max + 1);
 				if (spell == 1)
 					return true;	
 			}

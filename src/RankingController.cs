@@ -16,10 +16,9 @@ public class RankingController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		LoadingPanel.Show ();
-
-		// Without authentication no request is sent and the loading panel is never stopped.
+		// Without authentication no request is sent and the loading panel is not shown.
 		if (GS.Authenticated) {			
+			LoadingPanel.Show ();
 			new AroundMeLeaderboardRequest ()
 				.SetLeaderboardShortCode ("SCORE_LEADERBOARD")
 				.SetEntryCount (9)

@@ -79,6 +79,14 @@ public class WelcomeController : MonoBehaviour {
 		};
 	}
 
+	/// <summary>
+	/// Releases the static handler, which holds this controller, when the scene is unloaded.
+	/// </summary>
+	void OnDestroy ()
+	{
+		GS.GameSparksAuthenticated = null;
+	}
+
 	void FillUserData ()
 	{
 		if (GS.Available) {
@@ -102,7 +110,7 @@ public class WelcomeController : MonoBehaviour {
 					if (!version.Equals(Application.version))
 					{
 						Debug.Log("Update new version.");
-						Application.OpenURL("market://details?q=pname:com.belmetor.AirShipBomber/");
+						Application.OpenURL("market://details?id=com.belmetor.AirShipBomber");
 					}
 				}
 				// Goes to Home even when the init event fails.

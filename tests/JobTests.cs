@@ -16,7 +16,7 @@ public class JobTests
         Assert.Contains("scene: Home", p.Output);
         Assert.Equal(900, UserManager.instance.Experience);
         Assert.True(UserManager.instance.HasFacebook);
-        Assert.Contains("open: market://", p.Output);
+        Assert.Matches(@"open: market://details\?id=[\w.]+\n", p.Output);
     }
 
     [Fact]
@@ -71,8 +71,8 @@ public class JobTests
     {
         using var p = new Play("[" + Ann + ",\"experience\":100}]").SignIn().Do("wait 1");
         Assert.StartsWith("\"Level 2\"", p.Line("LevelPanel/Level"));
-        Assert.Equal("slider 101 of 83..174", p.Line("LevelPanel/Progress"));
-        Assert.StartsWith("\"101/174\"", p.Line("LevelPanel/Experience"));
+        Assert.Equal("slider 100 of 83..174", p.Line("LevelPanel/Progress"));
+        Assert.StartsWith("\"100/174\"", p.Line("LevelPanel/Experience"));
     }
 
     [Fact]
@@ -95,7 +95,9 @@ public class JobTests
     public void Messages_show_icon_subject_sender_and_read_colour()
     {
         using var p = new Play("[" + Ann + ",\"messages\":[{\"id\":\"m1\",\"class\":\".NewHighScoreMessage\"},"
-            + "{\"id\":\"m2\",\"class\":\".GlobalRankChangedMessage\",\"notification\":false}]}]").SignIn().Do("load Messages");
+            + "{\"id\":\"m2\",\"class\":\".GlobalRankChangedMessage\",\"notification\":false}]}]").Do("load Messages");
+        Assert.Null(GameObject.Find("LoadingPanel"));
+        p.SignIn().Do("load Messages");
         Assert.Equal(new[] { "\"Global Rank Changed\"", "\"New HighScore\"" }, Text(p.Lines("MessageItemController(Clone)/SubjectText")));
         Assert.Equal(new[] { "\"System\"", "\"System\"" }, Text(p.Lines("MessageItemController(Clone)/FromText")));
         string[] icons = p.Lines("MessageItemController(Clone)/Icon");
@@ -109,12 +111,13 @@ public class JobTests
     [Fact]
     public void Leaderboard_shows_the_top_ten_with_flags_and_own_row_highlighted()
     {
-        using var p = new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\"}]")
+        using var p = NoCountry(new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\"}]"))
             .SignIn().Do("click MenuController.BackToMenu", "wait 0.1");
         Assert.Equal(new[] { "\"1 #\"", "\"2 #\"" }, Text(p.Lines("LeaderListItem(Clone)/Rank")));
         Assert.Equal(new[] { "\"Bob\"", "\"Ann\"" }, Text(p.Lines("LeaderListItem(Clone)/PlayerName")));
         Assert.Equal(new[] { "\"12,000\"", "\"5,000\"" }, Text(p.Lines("LeaderListItem(Clone)/Score")));
         Assert.StartsWith("image de", p.Lines("LeaderListItem(Clone)/Flag")[0]);
+        Assert.StartsWith("image none", p.Lines("LeaderListItem(Clone)/Flag")[1]);
         string[] rows = p.Lines("ContentPanel/LeaderListItem(Clone)");
         Assert.Contains("RGBA(1.000, 1.000, 1.000", rows[0]);
         Assert.Contains("RGBA(1.000, 0.800, 0.000", rows[1]);
@@ -145,6 +148,9 @@ public class JobTests
         Assert.StartsWith("image de", p.Line("DetailPanel/Flag"));
         Assert.StartsWith("\"Online\"", p.Line("DetailPanel/StatusText"));
         Assert.Contains("IsClosed=False", p.Line("DetailPanel"));
+        NoCountry(p).Do("click LeaderListItem.ShowDetail 2");
+        Assert.StartsWith("\"Unknown\"", p.Line("DetailPanel/CountryText"));
+        Assert.Equal("input \"Ann\"", p.Line("DetailPanel/UserNameInput"));
     }
 
     [Fact]
@@ -162,17 +168,20 @@ public class JobTests
     [Fact]
     public void Friend_list_shows_level_and_online_status()
     {
-        using var p = new Play("[" + Ann + ",\"friends\":[\"c1000\",\"c2000\"]},"
-            + "{\"id\":\"c1000\",\"displayName\":\"Dee\",\"experience\":100},{\"id\":\"c2000\",\"displayName\":\"Eve\",\"experience\":700,\"online\":true}]")
+        using var p = new Play("[" + Ann + ",\"friends\":[\"c1000\",\"c2000\",\"c3000\"]},"
+            + "{\"id\":\"c1000\",\"displayName\":\"Dee\",\"experience\":100},{\"id\":\"c2000\",\"displayName\":\"Eve\",\"experience\":700,\"online\":true},"
+            + "{\"id\":\"c3000\",\"displayName\":\"Fay\",\"experience\":1000000000}]")
             .SignIn().Do("click MenuController.FriendList", "wait 0.1");
-        Assert.Equal(new[] { "\"Dee\"", "\"Eve\"" }, Text(p.Lines("FriendListItemController(Clone)/Name")));
-        Assert.Equal(new[] { "\"2\"", "\"7\"" }, Text(p.Lines("FriendListItemController(Clone)/Level")));
-        Assert.Equal(new[] { "\"100\"", "\"700\"" }, Text(p.Lines("FriendListItemController(Clone)/Experiences")));
+        Assert.Equal(new[] { "\"Dee\"", "\"Eve\"", "\"Fay\"" }, Text(p.Lines("FriendListItemController(Clone)/Name")));
+        Assert.Equal(new[] { "\"2\"", "\"7\"", "\"200\"" }, Text(p.Lines("FriendListItemController(Clone)/Level")));
+        Assert.Equal(new[] { "\"100\"", "\"700\"", "\"1,000,000,000\"" }, Text(p.Lines("FriendListItemController(Clone)/Experiences")));
         string[] status = p.Lines("FriendListItemController(Clone)/Status");
         Assert.Contains("RGBA(1.000", status[0]);
         Assert.Contains("RGBA(0.200, 0.800", status[1]);
         p.Do("click FriendListItemController.ShowDetail 2");
         Assert.Equal("input \"Eve\"", p.Line("DetailPanel/UserNameInput"));
+        p.Do("click FriendListItemController.ShowDetail 3");
+        Assert.StartsWith("\"200\"", p.Line("DetailPanel/LevelText"));
     }
 
     [Fact]
@@ -245,6 +254,13 @@ public class JobTests
     }
 
     const string Ann = Play.Ann;
+
+    /// <summary>The stand-in gives new players and players without a country no country.</summary>
+    static Play NoCountry(Play p)
+    {
+        File.WriteAllText(p.Server, File.ReadAllText(p.Server).Replace("\"country\":\"US\"", "\"country\":null").Replace("\"country\": \"US\"", "\"country\": null"));
+        return p;
+    }
 
     /// <summary>The texts alone, without their colours.</summary>
     static string[] Text(string[] lines)

@@ -177,7 +177,11 @@ namespace UnityEngine
                 scene.Remove(go);
                 Deactivated(go);
                 foreach (Component component in go.components)
+                {
+                    if (component is MonoBehaviour behaviour && behaviour.awoken)
+                        Call(behaviour, "OnDestroy");
                     component.destroyed = true;
+                }
                 foreach (Transform child in go.transform.children.ToArray())
                     Kill(child.gameObject);
                 if (go.transform.parent is not null)

@@ -87,6 +87,7 @@ namespace UnityEngine
         public const float Rad2Deg = 57.29578f;
 
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     }
