@@ -61,7 +61,6 @@ public static class Globalizer
 			bf.Binder = new MatchBinder ();
 			using FileStream file = File.Open (Application.persistentDataPath + "/matches.dat", FileMode.Open);
 			var matches = bf.Deserialize (file) as List<Match>;
-			file.Close ();
 
 			return matches;
 		}

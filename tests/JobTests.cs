@@ -111,7 +111,7 @@ public class JobTests
     [Fact]
     public void Leaderboard_shows_the_top_ten_with_flags_and_own_row_highlighted()
     {
-        using var p = NoCountry(new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\"}]"))
+        using var p = new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\"}]", country: "null")
             .SignIn().Do("click MenuController.BackToMenu", "wait 0.1");
         Assert.Equal(new[] { "\"1 #\"", "\"2 #\"" }, Text(p.Lines("LeaderListItem(Clone)/Rank")));
         Assert.Equal(new[] { "\"Bob\"", "\"Ann\"" }, Text(p.Lines("LeaderListItem(Clone)/PlayerName")));
@@ -138,7 +138,7 @@ public class JobTests
     [Fact]
     public void Player_detail_is_filled_from_player_by_id()
     {
-        using var p = new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\",\"experience\":700,\"online\":true,\"matches\":3}]")
+        using var p = new Play("[" + Ann + ",\"bestScore\":5000}," + Bob + ",\"bestScore\":12000,\"country\":\"DE\",\"experience\":700,\"online\":true,\"matches\":3}]", country: "null")
             .SignIn().Do("click MenuController.BackToMenu", "wait 0.1", "click LeaderListItem.ShowDetail 1");
         Assert.Equal("input \"Bob\"", p.Line("DetailPanel/UserNameInput"));
         Assert.Equal("input \"b0000-xxxxx\"", p.Line("DetailPanel/PlayerIDInput"));
@@ -148,7 +148,7 @@ public class JobTests
         Assert.StartsWith("image de", p.Line("DetailPanel/Flag"));
         Assert.StartsWith("\"Online\"", p.Line("DetailPanel/StatusText"));
         Assert.Contains("IsClosed=False", p.Line("DetailPanel"));
-        NoCountry(p).Do("click LeaderListItem.ShowDetail 2");
+        p.Do("click LeaderListItem.ShowDetail 2");
         Assert.StartsWith("\"Unknown\"", p.Line("DetailPanel/CountryText"));
         Assert.Equal("input \"Ann\"", p.Line("DetailPanel/UserNameInput"));
     }
@@ -254,13 +254,6 @@ public class JobTests
     }
 
     const string Ann = Play.Ann;
-
-    /// <summary>The stand-in gives new players and players without a country no country.</summary>
-    static Play NoCountry(Play p)
-    {
-        File.WriteAllText(p.Server, File.ReadAllText(p.Server).Replace("\"country\":\"US\"", "\"country\":null").Replace("\"country\": \"US\"", "\"country\": null"));
-        return p;
-    }
 
     /// <summary>The texts alone, without their colours.</summary>
     static string[] Text(string[] lines)

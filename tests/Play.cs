@@ -20,12 +20,13 @@ public sealed class Play : IDisposable
     readonly TextWriter console = Console.Out;
     public readonly string Data = Directory.CreateTempSubdirectory("game").FullName;
 
-    /// <summary>players: the JSON array of the stand-in's players.</summary>
-    public Play(string players = "[" + Ann + "}]", string version = "1.0")
+    /// <summary>players: the JSON array of the stand-in's players; country: the JSON value of the country
+    /// that the stand-in gives players without one.</summary>
+    public Play(string players = "[" + Ann + "}]", string version = "1.0", string country = "\"US\"")
     {
         Environment.SetEnvironmentVariable("GAME_DATA", Data);
         Environment.SetEnvironmentVariable("GAMESPARKS_DATA", Server);
-        File.WriteAllText(Server, "{\"version\":\"" + version + "\",\"country\":\"US\",\"players\":" + players + "}");
+        File.WriteAllText(Server, "{\"version\":\"" + version + "\",\"country\":" + country + ",\"players\":" + players + "}");
         Console.SetOut(output);
         Host.Start();
     }
