@@ -63,9 +63,9 @@ public class AirShipController : MonoBehaviour {
 			// The flare stock is spent before the flare is spawned, and CanUseFlare requires
 			// FlareCount above zero.
 			Globalizer.UseFlare();
-			var flareObject = GameObject.Instantiate(Flare) as GameObject;
+			var flareObject = GameObject.Instantiate(Flare);
 			flareObject.transform.position = this.transform.position;
-			AudioSource.PlayClipAtPoint(FlareSound, this.transform.position);;
+			AudioSource.PlayClipAtPoint(FlareSound, this.transform.position);
 			_flare_waiting = Flare_CoolDown;
 		}
 	}
@@ -115,9 +115,9 @@ public class AirShipController : MonoBehaviour {
 	{
 		if (CanShoot) 
 		{
-			var bullet = GameObject.Instantiate(Bullet) as GameObject;
+			var bullet = GameObject.Instantiate(Bullet);
 			bullet.transform.position = this.transform.position;
-			AudioSource.PlayClipAtPoint(GunShootSound, this.transform.position);;
+			AudioSource.PlayClipAtPoint(GunShootSound, this.transform.position);
 			_bullet_waiting = Bullet_CoolDown;
 		}
 	}
@@ -132,10 +132,10 @@ public class AirShipController : MonoBehaviour {
 		if (CanDrop) 
 		{
 			Globalizer.useBomb();
-			var bombObject = GameObject.Instantiate(bombPrefab) as GameObject;
+			var bombObject = GameObject.Instantiate(bombPrefab);
 			// The bomb spawns half a unit below the ship.
 			bombObject.transform.position = new Vector3(this.transform.position.x, this.transform.position.y - .5f, this.transform.position.z);
-			AudioSource.PlayClipAtPoint(bombDropSound, this.transform.position);;
+			AudioSource.PlayClipAtPoint(bombDropSound, this.transform.position);
 			_bomb_waiting = Bomb_CoolDown;
 		}
 	}

@@ -28,7 +28,7 @@ public class AttackController : MonoBehaviour {
 
 	public void Attack()
 	{
-        var weapon = GameObject.Instantiate(Weapon) as GameObject;
+        var weapon = GameObject.Instantiate(Weapon);
 		weapon.transform.position = this.transform.position;
 
         ShootCount--;

@@ -61,7 +61,7 @@ public class EnemyController : MonoBehaviour {
     {
         if (this.Spell != null)
         {
-            var spellPrefab = GameObject.Instantiate(this.Spell) as GameObject;
+            var spellPrefab = GameObject.Instantiate(this.Spell);
             spellPrefab.transform.position = this.transform.position;
         }
 		Globalizer.CurrentMatch.Destroyed.Add(enemy);

@@ -18,7 +18,7 @@ public class ExplosionController : MonoBehaviour
 
 	private bool playEffect (ParticleSystem prefab, Vector3 position)
 	{
-		var newChild = Instantiate (prefab, position, Quaternion.identity) as ParticleSystem;
+		var newChild = Instantiate (prefab, position, Quaternion.identity);
 		Destroy (newChild.gameObject, newChild.startLifetime);
 		return true;
 	}

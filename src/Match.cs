@@ -22,7 +22,7 @@ public class Match
     /// <summary>
     /// Integer division: a score of 2500 gives 2 experience, and anything under 1000 gives 0.
     /// </summary>
-    public int Experience { get { return Convert.ToInt32(this.Score / 1000); } }
+    public int Experience { get { return this.Score / 1000; } }
 	public DateTime StartMatch { get; set;}
     public DateTime EndMatch { get; set; }
     public List<Enemy> Destroyed { get; set; }

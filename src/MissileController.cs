@@ -16,12 +16,12 @@ public class MissileController : MonoBehaviour
 
 	void Update () 
 	{
-		GameObject alternaterGO = GameObject.Find (AlternateTargetName) as GameObject;
+		GameObject alternaterGO = GameObject.Find (AlternateTargetName);
 		if (alternaterGO != null)
 			targetObject = alternaterGO.transform;
 		else
 		{
-			GameObject primaryGO = GameObject.Find (PrimaryTargetName) as GameObject;
+			GameObject primaryGO = GameObject.Find (PrimaryTargetName);
 			// Without a flare or the airship there is nothing to steer toward.
 			if (primaryGO == null)
 				return;

@@ -41,7 +41,7 @@ public class PortalController : MonoBehaviour
 	void Generate(GameObject[] objects)
 	{
 		int index = Random.Range (0, objects.Length);
-		GameObject obj = (GameObject)Instantiate (objects [index]);
+		GameObject obj = Instantiate (objects [index]);
 
 		float x = transform.position.x;
 		float y = Random.Range (transform.position.y, MaxY);

@@ -20,7 +20,7 @@ namespace GameSparks.Api.Requests{
 		/// </summary>
 		override protected GSTypedResponse BuildResponse(GSObject response)
 		{
-			return new LogChallengeEventResponse((GSData)response);
+			return new LogChallengeEventResponse(response);
 		}
 
 		public LogChallengeEventRequest_MATCH SetChallengeInstanceId(string challengeInstanceId)
