@@ -28,7 +28,7 @@ public class Constants {
     }
 
     /// <summary>
-    /// These strings must stay equal to those returned by Message.Icon.
+    /// Sprite names under Resources/Icons, as Message.Icon returns them.
     /// </summary>
     public class Icons
     {

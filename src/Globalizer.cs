@@ -48,18 +48,18 @@ public static class Globalizer
 		}
 
 		BinaryFormatter bf = new BinaryFormatter ();
-		FileStream file = File.Create (Application.persistentDataPath + "/matches.dat");
+		FileStream file = File.Create (Application.persistentDataPath + Constants.MATCH_DATA);
 		bf.Serialize (file, matches);
 		file.Close ();
 	}
 
 	public static List<Match> GetMatches()
 	{
-		if (File.Exists (Application.persistentDataPath + "/matches.dat")) 
+		if (File.Exists (Application.persistentDataPath + Constants.MATCH_DATA)) 
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			bf.Binder = new MatchBinder ();
-			using FileStream file = File.Open (Application.persistentDataPath + "/matches.dat", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath + Constants.MATCH_DATA, FileMode.Open);
 			var matches = bf.Deserialize (file) as List<Match>;
 
 			return matches;
@@ -119,7 +119,7 @@ public static class Globalizer
 		get
 		{
 			_scene++;
-			if (Globalizer.Scene > 3)
+			if (Globalizer.Scene > Constants.MAX_SCENE)
 				_scene = 1;
 			return "Level-" + _scene;
 		}

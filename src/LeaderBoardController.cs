@@ -21,7 +21,7 @@ public class LeaderBoardController : MonoBehaviour {
 		if (GS.Authenticated) {			
 			LoadingPanel.Show ();
 			new LeaderboardDataRequest ()
-				.SetLeaderboardShortCode ("SCORE_LEADERBOARD")
+				.SetLeaderboardShortCode (Constants.GameSparks.LEADERBOARD_SHORTCODE)
 				.SetEntryCount (10)
 				.Send ((response) => {				
 					if(!response.HasErrors)

@@ -49,7 +49,7 @@ public class LevelController : MonoBehaviour
         var totalExp = 0;
         var exp = 0;
         int level;
-        for (level = 1; level <= 200; level++)
+        for (level = 1; level <= Constants.MAX_LVL; level++)
         {
             // The previous level's threshold becomes the bar's minimum, so the bar shows progress
             // within the current level only.

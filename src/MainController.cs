@@ -56,7 +56,7 @@ public class MainController : MonoBehaviour {
 
 		// Only scenes 1 and 2 move to LevelUp when the points pass the goal. The check is strict,
 		// so landing exactly on the goal does not move on.
-		if (Globalizer.Scene > 0 && Globalizer.Scene < 3) {
+		if (Globalizer.Scene > 0 && Globalizer.Scene < Constants.MAX_SCENE) {
 			var goal = Globalizer.Scenes [Globalizer.Scene];
 	        var levelName = "LevelUp";
 	        if (goal < Globalizer.Point) {

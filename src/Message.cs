@@ -19,22 +19,21 @@ public class Message
     {
         get
         {
-            // The returned names equal the Constants.Icons values. General and any unlisted type
-            // fall back to "Mail", and no type maps to "Heart".
+            // General and any unlisted type fall back to Mail, and no type maps to Heart.
             switch (Type)
             {
                 case MailType.HighScore:
-                    return "Star";
+                    return Constants.Icons.STAR;
 
                 case MailType.FriendRequest:
-                    return "Friends";
+                    return Constants.Icons.FRIENDS;
 
                 case MailType.RankChanged:
-                    return "Achievement";
+                    return Constants.Icons.ACHIEVEMENT;
 
                 case MailType.General:
                 default:
-                    return "Mail";
+                    return Constants.Icons.MAIL;
             }
         }
     }

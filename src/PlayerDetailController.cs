@@ -53,7 +53,7 @@ public class PlayerDetailController : MonoBehaviour
         if (GS.Available)
         {
             new LogEventRequest().
-            SetEventKey("PLAYER_BY_ID").
+            SetEventKey(Constants.GameSparks.PLAYER_DETAIL).
             SetEventAttribute("ID", playerId).
             Send((response) =>
             {
@@ -137,7 +137,7 @@ public class PlayerDetailController : MonoBehaviour
         var totalExp = 0;
         var exp = 0;
         int level;
-        for (level = 1; level <= 200; level++)
+        for (level = 1; level <= Constants.MAX_LVL; level++)
         {
             totalExp += Mathf.FloorToInt(level + 300 * Mathf.Pow(2, level / 7f));
             exp = Mathf.FloorToInt(totalExp / 4);
@@ -148,7 +148,7 @@ public class PlayerDetailController : MonoBehaviour
         }
 
         // Experience beyond the level-200 threshold is the top level.
-        return 200;
+        return Constants.MAX_LVL;
     }
     //-------------------------------
     // slide in the detail panel

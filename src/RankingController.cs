@@ -20,7 +20,7 @@ public class RankingController : MonoBehaviour {
 		if (GS.Authenticated) {			
 			LoadingPanel.Show ();
 			new AroundMeLeaderboardRequest ()
-				.SetLeaderboardShortCode ("SCORE_LEADERBOARD")
+				.SetLeaderboardShortCode (Constants.GameSparks.LEADERBOARD_SHORTCODE)
 				.SetEntryCount (9)
 				.Send ((response) => {				
 					if(!response.HasErrors)

@@ -12,7 +12,7 @@ public class StarSpell : MonoBehaviour {
 	{
 		Globalizer.loadBomb ();
 		// Flares are granted only from scene 3 on; a bomb is always granted.
-		if (Globalizer.Scene >= 3) {
+		if (Globalizer.Scene >= Constants.MAX_SCENE) {
 			Globalizer.LoadFlare();
 		}
 		Destroy (gameObject);

@@ -91,7 +91,7 @@ public class WelcomeController : MonoBehaviour {
 	{
 		if (GS.Available) {
 			new LogEventRequest()
-			.SetEventKey("SYSTEM_INIT")
+			.SetEventKey(Constants.GameSparks.INIT_SHORTCODE)
 			.Send((response) => {
 				if (!response.HasErrors)
 				{
