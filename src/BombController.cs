@@ -10,14 +10,14 @@ public class BombController : MonoBehaviour {
     /// Matched against the collider's GameObject name, so renaming that object disables ground
     /// hits.
     /// </summary>
-    private List<string> bombDectors = new List<string> { "GroundLevel" };
+    private List<string> bombDetectors = new List<string> { "GroundLevel" };
 
     void OnTriggerEnter2D(Collider2D collider)
     {
     	var enemyController = collider.gameObject.GetComponent<EnemyController>();
 
         // When bombs touch the ground or tank
-        if (bombDectors.Contains(collider.name) ||
+        if (bombDetectors.Contains(collider.name) ||
              (enemyController != null && enemyController.enemyType == EnemyType.Ground))
         {
             var explosion = this.GetComponent<ExplosionController>();

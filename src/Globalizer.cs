@@ -110,7 +110,7 @@ public static class Globalizer
 	}
 	#endregion
 
-	#region Scence
+	#region Scene
 	public static int[] Scenes = new int[] { 0, 8000, 32000, 95000, 180000 };
 	static int _scene;
 

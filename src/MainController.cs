@@ -10,7 +10,7 @@ public class MainController : MonoBehaviour {
 	public Slider GoalSlider;
 
 	/// <summary>
-	/// Not read by the shown code.
+	/// Not read by any script.
 	/// </summary>
 	public int MaxLeft = 10;
 	// Use this for initialization

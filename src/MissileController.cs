@@ -16,9 +16,9 @@ public class MissileController : MonoBehaviour
 
 	void Update () 
 	{
-		GameObject alternaterGO = GameObject.Find (AlternateTargetName);
-		if (alternaterGO != null)
-			targetObject = alternaterGO.transform;
+		GameObject alternateGO = GameObject.Find (AlternateTargetName);
+		if (alternateGO != null)
+			targetObject = alternateGO.transform;
 		else
 		{
 			GameObject primaryGO = GameObject.Find (PrimaryTargetName);

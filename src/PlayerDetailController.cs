@@ -125,8 +125,8 @@ public class PlayerDetailController : MonoBehaviour
         string resource = "Flags/" + code.ToLower();
         Flag.sprite = Resources.Load<Sprite>(resource);
         string jsonStr = Resources.Load<TextAsset>("countries").text;
-        JSONObject testObject = new JSONObject(jsonStr);
-        CountryText.text = testObject[code.ToUpper()].ToString().Trim('"');
+        JSONObject countries = new JSONObject(jsonStr);
+        CountryText.text = countries[code.ToUpper()].ToString().Trim('"');
     }
 
     /// <summary>
