@@ -38,9 +38,8 @@ public static class Globalizer
 
 	public static void SaveMatch()
 	{
-		Match currentMatch = Globalizer.CurrentMatch;
 		var matches = Globalizer.GetMatches ();
-		matches.Add (currentMatch);
+		matches.Add (CurrentMatch);
 		if (matches.Count > 10) 
 		{
 			matches = matches.OrderBy (x => x.Score).ToList ();

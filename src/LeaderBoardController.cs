@@ -47,8 +47,6 @@ public class LeaderBoardController : MonoBehaviour {
 		float currentpos = -30f;
 		float height = ItemModel.rect.height;
 		int rank = 1;
-		
-		float width = ContentPanel.rect.width;
 
 		// Starts at one row height, so the content is always one row taller than the rows added;
 		// an empty result still leaves one row of space.

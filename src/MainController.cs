@@ -58,9 +58,8 @@ public class MainController : MonoBehaviour {
 		// so landing exactly on the goal does not move on.
 		if (Globalizer.Scene > 0 && Globalizer.Scene < Constants.MAX_SCENE) {
 			var goal = Globalizer.Scenes [Globalizer.Scene];
-	        var levelName = "LevelUp";
 	        if (goal < Globalizer.Point) {
-                SceneManager.LoadScene(levelName);
+                SceneManager.LoadScene("LevelUp");
 	        }
         }
 	}

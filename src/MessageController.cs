@@ -108,7 +108,6 @@ public class MessageController : MonoBehaviour {
 		float currentpos = -30f;
 		float height = ItemModel.rect.height;
 		int rank = 1;
-		float width = ContentPanel.rect.width;
 
 		float totalAdded = height;
 		foreach(Message message in messages)

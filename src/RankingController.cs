@@ -45,7 +45,6 @@ public class RankingController : MonoBehaviour {
 		float currentpos = -30f;
 		float height = ItemModel.rect.height;
 		int rank = 1;
-		float width = ContentPanel.rect.width;
 
 		float totalAdded = height;
 		foreach(AroundMeLeaderboardResponse._LeaderboardData leader in leaders)

@@ -28,7 +28,6 @@ public class ScoreListController : MonoBehaviour {
 		float pos = -30;
 		float height = ItemModel.rect.height;
         int rank = 1;
-        float contentPanelWidth = ContentPanel.rect.width;
         // Starts at one row height, so the content is one row taller than the rows themselves;
         // with no matches it stays at one row.
         float contentPanelHeight = height;

@@ -93,9 +93,7 @@ public class UserManager : MonoBehaviour
 
 	public void AddExp(int exp)
 	{
-		int exxp = Experience;
-		exxp += exp;
-		PlayerPrefs.SetInt (EXP, exxp);
+		PlayerPrefs.SetInt (EXP, Experience + exp);
 		PlayerPrefs.Save ();
 	}
 

@@ -96,8 +96,7 @@ public class WelcomeController : MonoBehaviour {
 				if (!response.HasErrors)
 				{
 					GSData playerData = response.ScriptData.GetGSData("Player_Data");
-					int? experience = playerData.GetInt("Experience");
-					UserManager.instance.Experience = experience.HasValue ? experience.Value : 0;
+					UserManager.instance.Experience = playerData.GetInt("Experience") ?? 0;
 					UserManager.instance.SaveUser(playerData.GetString("PlayerId"), playerData.GetString("Email"), playerData.GetString("UserName"));
 
 					GSData externalIds = playerData.GetGSData("ExternalIds");
